@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class Jumper : MonoBehaviour
+{
+	/// <summary>
+	/// Pushes along this object's up axis on every physics step while inside. Colliders without a
+	/// rigidbody are ignored.
+	/// </summary>
+	private void OnTriggerStay(Collider collider)
+	{
+		Rigidbody attachedRigidbody = collider.attachedRigidbody;
+		Vector3 normalized = transform.up;
+		if (attachedRigidbody)
+		{
+			attachedRigidbody.AddForce(normalized * 120f);
+		}
+	}
+}

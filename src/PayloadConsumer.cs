@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class PayloadConsumer : MonoBehaviour
+{
+	public PayloadBuffer buffer;
+
+	private void OnTriggerEnter(Collider collider)
+	{
+		// Looks at the root object, so a payload's child collider still counts.
+		Payload component = collider.gameObject.transform.root.GetComponent<Payload>();
+		if (this.buffer.accepts(component))
+		{
+			this.buffer.add(component);
+		}
+	}
+}

@@ -213,6 +213,10 @@ namespace UnityEngine {
     public AudioSource audio { get { return gameObject.audio; } }
 
     internal override void destroyNow() {
+      if (gameObject == null) {
+        base.destroyNow();
+        return;
+      }
       if (destroyed || this is Transform && !gameObject.dying) return;
       if (awoken) {
         if (isEnabled && this is Behaviour && gameObject.activeInHierarchy) Scene.send(this, "OnDisable");

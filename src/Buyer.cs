@@ -48,7 +48,7 @@ public class Buyer : MonoBehaviour {
 
   void pay(Payload.Type payload) {
     int price = 100;
-    prices.TryGetValue(payload, out price);
+    if (prices.ContainsKey(payload)) price = prices[payload];
     playerMoney.credit(price);
   }
 }

@@ -44,7 +44,7 @@ public class ExpendableRocket : MonoBehaviour {
 		Vector3 rotation = cap.localEulerAngles;
 		// The cap goes from 0° to 180° as the countdown runs down; with half the duration left it
 		// is at 90°.
-		rotation.y = 180 * (1f - (0 + loading.countDown()) / loading.duration);
+		rotation.y = 180 * (1f - (0f + loading.countDown()) / loading.duration);
 		cap.localEulerAngles = rotation;
 	}
 }

@@ -201,7 +201,7 @@ public class EnemyTests : SceneTest {
     targeting.release(victim);
     Assert.Same(victim, targeting.selectTarget(Vector3.zero, tags));
     var building = tagged("Building", Vector3.zero);
-    Scene.RunSeconds(10);
+    Scene.RunSeconds(10.1f);
     Assert.Same(building, targeting.selectTarget(Vector3.zero, new List<string> { "Building" }));
     Assert.True(dummy == null);
     Assert.True(targeting.inRange(Vector3.zero, building));

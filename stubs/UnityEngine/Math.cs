@@ -241,6 +241,8 @@ namespace UnityEngine {
     public static Color operator *(Color x, float d) { return new Color(x.r * d, x.g * d, x.b * d, x.a * d); }
     public static bool operator ==(Color x, Color y) { return Math.Abs(x.r - y.r) + Math.Abs(x.g - y.g) + Math.Abs(x.b - y.b) + Math.Abs(x.a - y.a) < 1e-4f; }
     public static bool operator !=(Color x, Color y) { return !(x == y); }
+    public override bool Equals(object other) { return other is Color && this == (Color)other; }
+    public override int GetHashCode() { return 0; }
     public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
   }
 

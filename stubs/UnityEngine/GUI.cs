@@ -45,7 +45,7 @@ namespace UnityEngine {
     public delegate void WindowFunction(int id);
 
     static GUISkin current;
-    static readonly GUISkin defaultSkin = new GUISkin();
+    static GUISkin defaultSkin = new GUISkin();
     static string pending;
     static string pressing;
 
@@ -65,6 +65,7 @@ namespace UnityEngine {
     internal static void reset() {
       pending = pressing = null;
       current = null;
+      defaultSkin = new GUISkin();
       shown.Clear();
     }
 

@@ -27,10 +27,6 @@ public static class Program {
     }
   }
 
-  static float number(string text) {
-    return float.Parse(text, CultureInfo.InvariantCulture);
-  }
-
   static Touch finger(int id, Vector2 position, Vector2 delta, TouchPhase phase) {
     return new Touch { fingerId = id, position = position, deltaPosition = delta, phase = phase };
   }

@@ -155,7 +155,7 @@ public class EnemyTests : SceneTest {
     var produced = all<Raider>().Single();
     Assert.True((nest.transform.position - Vector3.up - produced.transform.position).magnitude < 0.5f);
     Assert.Same(targeting, produced.target.targeting);
-    Destroy(nest.gameObject);
+    Object.Destroy(nest.gameObject);
     Scene.Run(1);
     Assert.Empty(enemy.nests);
 
@@ -163,10 +163,6 @@ public class EnemyTests : SceneTest {
     emitter.breederFactory = factory(emitter.gameObject, 0, enemy.breeder.gameObject);
     Scene.RunSeconds(1.1f);
     Assert.Same(targeting, all<Breeder>().Single().target.targeting);
-  }
-
-  static void Destroy(Object o) {
-    Object.Destroy(o);
   }
 
   [Fact]

@@ -192,11 +192,6 @@ public class MissionTests : SceneTest {
     bridge = label("BridgeLabel", new Vector3(0, 5, 0), moon.transform, second, campaign.gameObject);
   }
 
-  static void tapOn(Component label) {
-    Vector3 point = Resources.FindObjectsOfTypeAll(typeof(Camera)).Cast<Camera>().First().WorldToScreenPoint(label.transform.position);
-    touch(point.x, point.y, 8);
-  }
-
   [Fact]
   public void labelsFollowTheirOwnerAndATapOpensACampaignOrLoadsAMission() {
     menuScene();
@@ -210,7 +205,7 @@ public class MissionTests : SceneTest {
     var line = all<MeshFilter>().Single(f => f.name == "Line(Clone)" && f.transform.parent == europa.transform.parent);
     Assert.Equal(new[] { new Vector3(5, 0, 0), Vector3.zero }, line.mesh.vertices);
 
-    tapOn(europa);
+    tap(main.camera, europa.transform.position);
     Assert.False(main.activeSelf);
     Assert.True(campaign.gameObject.activeSelf);
     Assert.False(campaign.completed());
@@ -221,9 +216,9 @@ public class MissionTests : SceneTest {
     Assert.True(main.activeSelf);
     Assert.False(campaign.gameObject.activeSelf);
 
-    tapOn(europa);
+    tap(main.camera, europa.transform.position);
     Scene.Run(1);
-    tapOn(green);
+    tap(main.camera, green.transform.position);
     Assert.Equal("EuropaGreenLevel", Application.loadedLevelName);
   }
 
@@ -233,13 +228,13 @@ public class MissionTests : SceneTest {
     menuScene();
     Scene.Run(1);
     Assert.NotSame(success, europa.renderer.material);
-    tapOn(europa);
+    tap(main.camera, europa.transform.position);
     Assert.Same(success, green.renderer.material);
     Assert.True(green.item.completed());
     Assert.True(bridge.item.available());
     Assert.True(bridge.renderer.enabled);
     Assert.NotSame(success, bridge.renderer.material);
-    tapOn(bridge);
+    tap(main.camera, bridge.transform.position);
     Assert.Equal("EuropaBridgeLevel", Application.loadedLevelName);
   }
 

@@ -14,9 +14,9 @@ public class CyclicFade : MonoBehaviour {
 		originalColor = renderer.material.color;
 		// With a squared sine as the weight, the colour swings between the original and white.
 		complementaryColor = Color.white - originalColor;
+		renderers = GetComponentsInChildren<Renderer>();
 		// Starts disabled, so the pulse runs only when another script enables it.
 		enabled = false;
-		renderers = GetComponentsInChildren<Renderer>();
 	}
 	
 	// Update is called once per frame
@@ -27,8 +27,8 @@ public class CyclicFade : MonoBehaviour {
 	}
 	
 	void OnDisable() {
-		// Only this object's renderer is restored; children keep the last colour that was set.
-		renderer.material.color = originalColor;
+		// Every renderer the pulse coloured gets the original colour back.
+		setColor(originalColor);
 		angle = 0;
 	}
 	 

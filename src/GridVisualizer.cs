@@ -1,5 +1,7 @@
 using UnityEngine;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 
 public class GridVisualizer : MonoBehaviour {
 	private ConstructionLayer layer;

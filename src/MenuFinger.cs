@@ -81,6 +81,10 @@ public class MenuFinger : MonoBehaviour
 
 		public override Vector2 rotation()
 		{
+			if (Input.touchCount < 2)
+			{
+				return this.noMovement;
+			}
 			Touch touch = Input.touches[0];
 			Touch touch2 = Input.touches[1];
 			if (touch.phase == TouchPhase.Moved && touch2.phase == TouchPhase.Moved)

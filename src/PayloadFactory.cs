@@ -53,8 +53,8 @@ public class PayloadFactory : MonoBehaviour {
 
         assembly.pickFrom (availablePayloads);
         if (assembly.isComplete ()) {
-            // Comparison is strict, so production continues while the count equals the limit.
-            if (legalLimit > 0 && overallProducedQuantity > legalLimit)
+            // Production stops once the count reaches the limit.
+            if (legalLimit > 0 && overallProducedQuantity >= legalLimit)
                 return;
             // Reset before starting so the next cycle begins collecting from scratch.
             assembly.reInit ();

@@ -17,8 +17,6 @@ public class Scenario : MonoBehaviour {
         // Spawns run in component order.
         runningSpawn = new List<Spawn> (GetComponents<Spawn> ()).GetEnumerator ();
         if (runningSpawn.MoveNext ()) {
-            // With no Spawn components the period still starts, and ending it would touch a
-            // missing current element.
             spawnPeriod.duration = runningSpawn.Current.delay;
         }
         spawnPeriod.atTheEnd (delegate {
@@ -30,7 +28,9 @@ public class Scenario : MonoBehaviour {
             }
         });
 
-        spawnPeriod.start ();
+        // With no Spawn components the period never starts, so there is nothing to end.
+        if (runningSpawn.Current != null)
+            spawnPeriod.start ();
     }
 
     public GUIContent description () {

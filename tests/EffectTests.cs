@@ -39,7 +39,7 @@ public class EffectTests : SceneTest {
     fade.enabled = false;
     dimming.enabled = false;
     Assert.Equal(original, fade.renderer.material.color);
-    Assert.Equal(pulsed, childRenderer.material.color);
+    Assert.Equal(original, childRenderer.material.color);
     Assert.All(lights, l => Assert.Equal(1, l.intensity));
   }
 

@@ -274,6 +274,12 @@ public class MissionTests : SceneTest {
     Assert.Equal(10, orbiter.transform.position.magnitude, 3);
     Assert.True(orbiter.transform.position.x < -1);
     Assert.Equal(-orbiter.transform.position.normalized, orbiter.transform.forward);
+    var two = new[] { new Touch { deltaPosition = new Vector2(4, 0), phase = TouchPhase.Moved }, new Touch { position = new Vector2(200, 0), deltaPosition = new Vector2(2, 0), phase = TouchPhase.Moved } };
+    Input.SetTouches(two);
+    Scene.Run(2);
+    Assert.Equal(new Vector2(3, 0), finger.rotation());
+    Input.SetTouches(two[0]);
+    Assert.Equal(new Vector2(0, 0), finger.rotation());
     var mesh = Line.fromTo(new Vector3(1, 2, 3), new Vector3(4, 5, 6));
     Assert.Equal(new[] { new Vector2(1, 3), new Vector2(4, 6) }, mesh.uv);
     Assert.Equal(new[] { 0, 1 }, mesh.GetIndices(0));

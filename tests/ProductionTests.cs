@@ -97,7 +97,7 @@ public class ProductionTests : SceneTest {
     assembly.requiredQuantity = 0;
     factoryOf(assembly, item.gameObject).legalLimit = 2;
     Scene.RunSeconds(10);
-    Assert.Equal(4, GameObject.FindGameObjectsWithTag("Part").Length);
+    Assert.Equal(3, GameObject.FindGameObjectsWithTag("Part").Length);
   }
 
   [Fact]

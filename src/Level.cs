@@ -92,20 +92,20 @@ public class Level : MonoBehaviour
 
 	private void conditionsPane()
 	{
-		foreach (MissionCondition current in this.failureConditions)
+		foreach (MissionCondition condition in this.failureConditions)
 		{
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.Label(current.description(), new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
+			GUILayout.Label(condition.description());
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(new GUIContent(current.text(), current.texture()), new GUILayoutOption[0]);
+			GUILayout.Label(new GUIContent(condition.text(), condition.texture()));
 			GUILayout.EndHorizontal();
 		}
-		foreach (MissionCondition current2 in this.victoryConditions)
+		foreach (MissionCondition condition in this.victoryConditions)
 		{
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.Label(current2.description(), new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
+			GUILayout.Label(condition.description());
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(new GUIContent(current2.text(), current2.texture()), new GUILayoutOption[0]);
+			GUILayout.Label(new GUIContent(condition.text(), condition.texture()));
 			GUILayout.EndHorizontal();
 		}
 		GUILayout.FlexibleSpace();
@@ -115,19 +115,19 @@ public class Level : MonoBehaviour
 	{
 		// Each row gets 48 pixels. For example, a scenario plus 2 failure and 1 victory conditions
 		// gives 4*48=192 pixels, anchored at the bottom-left.
-		int num = ((scenario ? 1 : 0) + this.failureConditions.Count + this.victoryConditions.Count) * 48;
-		GUILayout.BeginArea(new Rect(0f, (float)(Screen.height - num), 300f, (float)num));
+		int height = ((scenario ? 1 : 0) + this.failureConditions.Count + this.victoryConditions.Count) * 48;
+		GUILayout.BeginArea(new Rect(0f, Screen.height - height, 300f, height));
 		if (scenario)
 		{
-			GUILayout.Label(scenario.description(), new GUILayoutOption[0]);
+			GUILayout.Label(scenario.description());
 		}
-		foreach (MissionCondition current in this.failureConditions)
+		foreach (MissionCondition condition in this.failureConditions)
 		{
-			GUILayout.Label(new GUIContent(current.text(), current.texture()), new GUILayoutOption[0]);
+			GUILayout.Label(new GUIContent(condition.text(), condition.texture()));
 		}
-		foreach (MissionCondition current2 in this.victoryConditions)
+		foreach (MissionCondition condition in this.victoryConditions)
 		{
-			GUILayout.Label(new GUIContent(current2.text(), current2.texture()), new GUILayoutOption[0]);
+			GUILayout.Label(new GUIContent(condition.text(), condition.texture()));
 		}
 		GUILayout.EndArea();
 	}
@@ -150,7 +150,7 @@ public class Level : MonoBehaviour
 				this.failurePane();
 				return;
 			}
-			this.centralWindow(base.name, new GUI.WindowFunction(this.windowContents));
+			this.centralWindow(base.name, this.windowContents);
 			return;
 		}
 		else
@@ -166,29 +166,29 @@ public class Level : MonoBehaviour
 
 	private void victoryPane()
 	{
-		this.centralWindow("Success", new GUI.WindowFunction(this.successWindow));
+		this.centralWindow("Success", this.successWindow);
 	}
 
 	private void failurePane()
 	{
-		this.centralWindow("Failure", new GUI.WindowFunction(this.failureWindow));
+		this.centralWindow("Failure", this.failureWindow);
 	}
 
 	private void centralWindow(string title, GUI.WindowFunction window)
 	{
 		// The window is the screen minus a 100-pixel margin, capped at 960 each way, and centred.
 		// For example, 1280x720 gives 960x620 at (160,50).
-		int num = Mathf.Min(Screen.width - 100, 960);
-		int num2 = Mathf.Min(Screen.height - 100, 960);
-		int num3 = (Screen.width - num) / 2;
-		int num4 = (Screen.height - num2) / 2;
-		Rect screenRect = new Rect((float)num3, (float)num4, (float)num, (float)num2);
-		GUILayout.Window(0, screenRect, window, title, new GUILayoutOption[0]);
+		int width = Mathf.Min(Screen.width - 100, 960);
+		int height = Mathf.Min(Screen.height - 100, 960);
+		int left = (Screen.width - width) / 2;
+		int top = (Screen.height - height) / 2;
+		Rect screenRect = new Rect(left, top, width, height);
+		GUILayout.Window(0, screenRect, window, title);
 	}
 
 	private void successWindow(int id)
 	{
-		GUILayout.Space((float)(Screen.height / 6));
+		GUILayout.Space(Screen.height / 6);
 		this.conditionsPane();
 		string[] contents = new string[]
 		{
@@ -197,10 +197,7 @@ public class Level : MonoBehaviour
 		};
 		// With -1 selected, SelectionGrid returns -1 until a button is pressed, so no case runs on
 		// idle frames.
-		switch (GUILayout.SelectionGrid(-1, contents, 2, new GUILayoutOption[]
-		{
-			GUILayout.Height(80f)
-		}))
+		switch (GUILayout.SelectionGrid(-1, contents, 2, GUILayout.Height(80f)))
 		{
 		case 0:
 			this.menuOpen = false;
@@ -218,17 +215,14 @@ public class Level : MonoBehaviour
 
 	private void failureWindow(int id)
 	{
-		GUILayout.Space((float)(Screen.height / 6));
+		GUILayout.Space(Screen.height / 6);
 		this.conditionsPane();
 		string[] contents = new string[]
 		{
 			"Restart",
 			"Quit"
 		};
-		switch (GUILayout.SelectionGrid(-1, contents, 2, new GUILayoutOption[]
-		{
-			GUILayout.Height(80f)
-		}))
+		switch (GUILayout.SelectionGrid(-1, contents, 2, GUILayout.Height(80f)))
 		{
 		case 0:
 			this.loader.load(base.name);
@@ -242,24 +236,15 @@ public class Level : MonoBehaviour
 	private void windowContents(int id)
 	{
 		int height = Screen.height;
-		GUILayout.Space((float)(height / 6));
-		this.viewPosition = GUILayout.BeginScrollView(this.viewPosition, new GUILayoutOption[]
-		{
-			GUILayout.Height((float)(height / 2))
-		});
+		GUILayout.Space(height / 6);
+		this.viewPosition = GUILayout.BeginScrollView(this.viewPosition, GUILayout.Height(height / 2));
 		// Adds the touch drag so the briefing can be scrolled by finger.
 		this.viewPosition += this.finger.drag();
-		foreach (GUIContent current in this.levelDescriptions)
+		foreach (GUIContent description in this.levelDescriptions)
 		{
-			GUILayout.Label(current, new GUILayoutOption[]
-			{
-				GUILayout.Height(256f)
-			});
+			GUILayout.Label(description, GUILayout.Height(256f));
 		}
-		GUILayout.Box(string.Empty, new GUILayoutOption[]
-		{
-			GUILayout.Height(40f)
-		});
+		GUILayout.Box(string.Empty, GUILayout.Height(40f));
 		this.conditionsPane();
 		GUILayout.EndScrollView();
 		GUILayout.FlexibleSpace();
@@ -269,10 +254,7 @@ public class Level : MonoBehaviour
 			"Quit",
 			"OK"
 		};
-		switch (GUILayout.SelectionGrid(-1, contents, 3, new GUILayoutOption[]
-		{
-			GUILayout.Height(80f)
-		}))
+		switch (GUILayout.SelectionGrid(-1, contents, 3, GUILayout.Height(80f)))
 		{
 		case 0:
 			this.loader.load(base.name);
@@ -292,6 +274,6 @@ public class Level : MonoBehaviour
 	/// </summary>
 	private static Rect bottomRight()
 	{
-		return new Rect((float)(Screen.width - 150), (float)(Screen.height - 150), 150f, 150f);
+		return new Rect(Screen.width - 150, Screen.height - 150, 150f, 150f);
 	}
 }

@@ -23,8 +23,8 @@ public class Menu : MonoBehaviour
 	private void OnGUI()
 	{
 		GUI.skin = this.skin;
-		GUILayout.Label("Missions", new GUILayoutOption[0]);
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.Label("Missions");
+		GUILayout.BeginHorizontal();
 		this.missionList(this.europaIcon, this.europaMissions);
 		this.missionList(this.ioIcon, this.ioMissions);
 		this.missionList(this.callistoIcon, this.callistoMissions);
@@ -34,23 +34,15 @@ public class Menu : MonoBehaviour
 
 	private void missionList(Texture2D icon, string[] missions)
 	{
-		GUILayout.BeginVertical(new GUILayoutOption[0]);
-		GUILayout.Box(icon, new GUILayoutOption[]
-		{
-			GUILayout.Height((float)(Screen.height / 4)),
-			GUILayout.Width((float)(Screen.width / 4))
-		});
+		GUILayout.BeginVertical();
+		GUILayout.Box(icon, GUILayout.Height(Screen.height / 4), GUILayout.Width(Screen.width / 4));
 		// One column filling the space below the icon. A result of -1 means no mission was picked
 		// this frame.
-		int num = GUILayout.SelectionGrid(-1, missions, 1, new GUILayoutOption[]
-		{
-			GUILayout.Height((float)(Screen.height * 3 / 4 - 40)),
-			GUILayout.Width((float)(Screen.width / 4))
-		});
-		if (num >= 0)
+		int picked = GUILayout.SelectionGrid(-1, missions, 1, GUILayout.Height(Screen.height * 3 / 4 - 40), GUILayout.Width(Screen.width / 4));
+		if (picked >= 0)
 		{
 			// Mission strings are loaded directly, so they must be scene names.
-			Application.LoadLevel(missions[num]);
+			Application.LoadLevel(missions[picked]);
 		}
 		// Resets the time scale on every GUI pass, so the menu runs at normal speed.
 		Time.timeScale = 1f;

@@ -7,9 +7,9 @@ public static class IntExtensions
 	/// </summary>
 	public static void Times(this int i, Action<int> func)
 	{
-		for (int num = 0; num < i; num++)
+		for (int index = 0; index < i; index++)
 		{
-			func(num);
+			func(index);
 		}
 	}
 }

@@ -9,10 +9,9 @@ public class Jumper : MonoBehaviour
 	private void OnTriggerStay(Collider collider)
 	{
 		Rigidbody attachedRigidbody = collider.attachedRigidbody;
-		Vector3 normalized = transform.up;
 		if (attachedRigidbody)
 		{
-			attachedRigidbody.AddForce(normalized * 120f);
+			attachedRigidbody.AddForce(transform.up * 120f);
 		}
 	}
 }

@@ -13,13 +13,13 @@ public class Line
 			from,
 			to
 		};
-		Vector2[] array = new Vector2[vertices.Length];
-		for (int i = 0; i < array.Length; i++)
+		Vector2[] uv = new Vector2[vertices.Length];
+		for (int i = 0; i < uv.Length; i++)
 		{
-			array[i] = new Vector2(vertices[i].x, vertices[i].z);
+			uv[i] = new Vector2(vertices[i].x, vertices[i].z);
 		}
 		mesh.vertices = vertices;
-		mesh.uv = array;
+		mesh.uv = uv;
 		mesh.SetIndices(new int[]
 		{
 			0,

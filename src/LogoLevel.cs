@@ -10,9 +10,9 @@ public class LogoLevel : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		int num = -4;
-		int num2 = -10;
-		this.b.set(num, num2);
+		int x = -4;
+		int y = -10;
+		this.b.set(x, y);
 		this.b.west().north();
 		this.b.sili();
 		this.b.mine().south();
@@ -30,7 +30,7 @@ public class LogoLevel : MonoBehaviour
 		this.phor(1);
 		this.pvert(2);
 		// Restarts at (0,-14) for the iron, coal and rare branch.
-		this.b.set(num + 4, num2 - 4);
+		this.b.set(x + 4, y - 4);
 		this.b.iron();
 		this.b.mine().south();
 		this.b.south();

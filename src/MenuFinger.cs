@@ -10,11 +10,11 @@ public class MenuFinger : MonoBehaviour
 	{
 		protected Vector2 noMovement = new Vector2(0f, 0f);
 
-		public virtual MenuFinger.DoubleTouch update()
+		public virtual DoubleTouch update()
 		{
 			if (Input.touchCount > 1)
 			{
-				return new MenuFinger.DoubleTouchStarted(this.distance());
+				return new DoubleTouchStarted(this.distance());
 			}
 			return this;
 		}
@@ -35,7 +35,7 @@ public class MenuFinger : MonoBehaviour
 		}
 	}
 
-	private class DoubleTouchStarted : MenuFinger.DoubleTouch
+	private class DoubleTouchStarted : DoubleTouch
 	{
 		private float initialDistance;
 
@@ -44,19 +44,19 @@ public class MenuFinger : MonoBehaviour
 			this.initialDistance = initialDistance;
 		}
 
-		public override MenuFinger.DoubleTouch update()
+		public override DoubleTouch update()
 		{
 			if (Input.touchCount < 2)
 			{
-				return new MenuFinger.DoubleTouch();
+				return new DoubleTouch();
 			}
 			// Started always hands over to a new running state. Running then returns itself while
 			// two fingers stay down.
-			return new MenuFinger.DoubleTouchRunning(this.initialDistance, this.distance());
+			return new DoubleTouchRunning(this.initialDistance, this.distance());
 		}
 	}
 
-	private class DoubleTouchRunning : MenuFinger.DoubleTouch
+	private class DoubleTouchRunning : DoubleTouch
 	{
 		private float previousDistance;
 
@@ -68,11 +68,11 @@ public class MenuFinger : MonoBehaviour
 			this.currentDistance = currentDistance;
 		}
 
-		public override MenuFinger.DoubleTouch update()
+		public override DoubleTouch update()
 		{
 			if (Input.touchCount < 2)
 			{
-				return new MenuFinger.DoubleTouch();
+				return new DoubleTouch();
 			}
 			this.previousDistance = this.currentDistance;
 			this.currentDistance = this.distance();
@@ -85,13 +85,12 @@ public class MenuFinger : MonoBehaviour
 			{
 				return this.noMovement;
 			}
-			Touch touch = Input.touches[0];
-			Touch touch2 = Input.touches[1];
-			if (touch.phase == TouchPhase.Moved && touch2.phase == TouchPhase.Moved)
+			Touch first = Input.touches[0];
+			Touch second = Input.touches[1];
+			if (first.phase == TouchPhase.Moved && second.phase == TouchPhase.Moved)
 			{
 				// The average of both fingers' movement, given only when both moved this frame.
-				Vector2 result = (touch.deltaPosition + touch2.deltaPosition) / 2f;
-				return result;
+				return (first.deltaPosition + second.deltaPosition) / 2f;
 			}
 			return this.noMovement;
 		}
@@ -112,11 +111,11 @@ public class MenuFinger : MonoBehaviour
 	{
 		protected Vector2 noMovement = new Vector2(0f, 0f);
 
-		public virtual MenuFinger.SingleTouch update()
+		public virtual SingleTouch update()
 		{
 			if (Input.touchCount == 1)
 			{
-				return new MenuFinger.SingleTouchStarted(Time.time);
+				return new SingleTouchStarted(Time.time);
 			}
 			return this;
 		}
@@ -141,7 +140,7 @@ public class MenuFinger : MonoBehaviour
 		}
 	}
 
-	private class SingleTouchStarted : MenuFinger.SingleTouch
+	private class SingleTouchStarted : SingleTouch
 	{
 		private float startTime;
 
@@ -152,17 +151,17 @@ public class MenuFinger : MonoBehaviour
 			this.startTime = startTime;
 		}
 
-		public override MenuFinger.SingleTouch update()
+		public override SingleTouch update()
 		{
 			if (Input.touchCount < 1)
 			{
-				return new MenuFinger.SingleTouchEnded(this.startTime, Time.time);
+				return new SingleTouchEnded(this.startTime, Time.time);
 			}
 			if (Input.touchCount > 1)
 			{
 				// A second finger cancels the single touch, so a pinch never counts as a tap or a
 				// drag.
-				return new MenuFinger.SingleTouch();
+				return new SingleTouch();
 			}
 			return this;
 		}
@@ -197,7 +196,7 @@ public class MenuFinger : MonoBehaviour
 		}
 	}
 
-	private class SingleTouchEnded : MenuFinger.SingleTouch
+	private class SingleTouchEnded : SingleTouch
 	{
 		private float startTime;
 
@@ -209,21 +208,21 @@ public class MenuFinger : MonoBehaviour
 			this.endTime = endTime;
 		}
 
-		public override MenuFinger.SingleTouch update()
+		public override SingleTouch update()
 		{
 			if (Input.touchCount == 1)
 			{
-				return new MenuFinger.SingleTouchStarted(Time.time);
+				return new SingleTouchStarted(Time.time);
 			}
-			return new MenuFinger.SingleTouch();
+			return new SingleTouch();
 		}
 
 		public override bool tap()
 		{
-			float num = this.endTime - this.startTime;
+			float deltaTime = this.endTime - this.startTime;
 			// A tap lasts between 0.05 and 0.4 seconds; for example, 0.3 s qualifies and 0.5 s
 			// does not. The ended state lasts only one update.
-			return num > 0.05 && num < 0.4;
+			return deltaTime > 0.05 && deltaTime < 0.4;
 		}
 	}
 
@@ -242,10 +241,10 @@ public class MenuFinger : MonoBehaviour
 		{
 			if (this.wasHit)
 			{
-				T component = this.hit.collider.GetComponent<T>();
-				if (component)
+				T target = this.hit.collider.GetComponent<T>();
+				if (target)
 				{
-					action(component, this.hit.point);
+					action(target, this.hit.point);
 				}
 			}
 		}
@@ -262,9 +261,9 @@ public class MenuFinger : MonoBehaviour
 		}
 	}
 
-	private MenuFinger.DoubleTouch doubleTouch = new MenuFinger.DoubleTouch();
+	private DoubleTouch doubleTouch = new DoubleTouch();
 
-	private MenuFinger.SingleTouch singleTouch = new MenuFinger.SingleTouch();
+	private SingleTouch singleTouch = new SingleTouch();
 
 	public Vector2 drag()
 	{
@@ -290,7 +289,7 @@ public class MenuFinger : MonoBehaviour
 	{
 		if (this.singleTouch.tap())
 		{
-			MenuFinger.FingerHit fingerHit = new MenuFinger.FingerHit(eye, Input.mousePosition);
+			FingerHit fingerHit = new FingerHit(eye, Input.mousePosition);
 			fingerHit.onHit<T>(action);
 		}
 	}

@@ -55,10 +55,10 @@ public class Nest : Hunter
 
 	private void setTargeting(GameObject produce, TargetingDirector targeting)
 	{
-		Hunter component = produce.GetComponent<Hunter>();
-		if (component)
+		Hunter hunter = produce.GetComponent<Hunter>();
+		if (hunter)
 		{
-			component.followInstructionsOf(targeting);
+			hunter.followInstructionsOf(targeting);
 		}
 	}
 }

@@ -7,10 +7,10 @@ public class PayloadConsumer : MonoBehaviour
 	private void OnTriggerEnter(Collider collider)
 	{
 		// Looks at the root object, so a payload's child collider still counts.
-		Payload component = collider.gameObject.transform.root.GetComponent<Payload>();
-		if (this.buffer.accepts(component))
+		Payload payload = collider.gameObject.transform.root.GetComponent<Payload>();
+		if (this.buffer.accepts(payload))
 		{
-			this.buffer.add(component);
+			this.buffer.add(payload);
 		}
 	}
 }

@@ -34,8 +34,8 @@ public class PayloadFactory : MonoBehaviour {
         production.atTheEnd (delegate {
             if (produce != null) {
                 // Spawns one unit below the factory along its local up axis.
-                GameObject producedQuantity = Instantiate (produce, transform.position - transform.up, Quaternion.identity) as GameObject;
-                postProduction (producedQuantity);
+                GameObject product = Instantiate (produce, transform.position - transform.up, Quaternion.identity) as GameObject;
+                postProduction (product);
             }
             if (productionAnimation != null)
                 productionAnimation.enabled = false;

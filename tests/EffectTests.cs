@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J14 effects and J15 debug tools.</summary>
+/// <summary>Effects and debug tools.</summary>
 public class EffectTests : SceneTest {
   [Fact]
   public void coloursAndLightsPulseOnceEnabledAndAreRestoredWhenDisabled() {

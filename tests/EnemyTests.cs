@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J8 enemy waves, J9 enemy behaviour and J10 defence.</summary>
+/// <summary>Enemy waves, enemy behaviour and defence.</summary>
 public class EnemyTests : SceneTest {
   ConstructionLayer layer;
   Enemy enemy;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1 level layouts and J2 the terrain grid.</summary>
+/// <summary>Level layouts and the terrain grid.</summary>
 public class LayoutTests : SceneTest {
   static BuildingBlock top(ConstructionLayer layer, int x, int z) {
     return layer.selectCell(x, z).block;

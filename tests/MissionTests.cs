@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J11 missions, J12 the mission menu and J13 the credits.</summary>
+/// <summary>Missions, the mission menu and the credits.</summary>
 public class MissionTests : SceneTest {
   Level level;
   Wallet wallet;

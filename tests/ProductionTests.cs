@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J5 production, J6 transport and J7 selling.</summary>
+/// <summary>Production, transport and selling.</summary>
 public class ProductionTests : SceneTest {
   static Payload payload(Payload.Type type, Vector3 at) {
     var payload = make<Payload>(type.ToString());

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J3 building by touch and J4 the camera, with touches fed frame by frame.</summary>
+/// <summary>Building by touch and the camera, with touches fed frame by frame.</summary>
 public class TouchTests : SceneTest {
   Camera lens;
   Wallet wallet;
